@@ -1,0 +1,20 @@
+using FB;
+using System.Runtime.CompilerServices;
+
+namespace Facebook
+{
+	/// <summary>
+	/// Supplies the iOS implementation of the Facebook interface, adding the component if it is
+	/// absent.
+	/// </summary>
+	public class IOSFacebookLoader : CompiledFacebookLoader
+	{
+		protected override IFacebook fb
+		{
+			get
+			{
+				return FBComponentFactory.GetComponent<IOSFacebook>(IfNotExist.AddNew);
+			}
+		}
+	}
+}
