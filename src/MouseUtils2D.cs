@@ -3,12 +3,12 @@ using UnityEngine;
 /**
  * Provides systematic mouse or touch event detection for 2D environements.
  */
-public class MouseUtils2D {
+public static class MouseUtils2D {
 
 	/**
 	 * Returns true when a mouse button or a touch is set down on the provided gameObject.
  	*/
-	public static bool CheckClick(GameObject go)
+	public static bool CheckClick(this GameObject go)
 	{
 		// While any touch is present the mouse is not read, and only touches that began this frame
 		// count.

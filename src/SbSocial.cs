@@ -207,6 +207,8 @@ public class SbSocial : MonoBehaviour
 	
 	private static void _ProgressAch(CallItem call)
 	{
+		PlayGameServices.setAchievementProgress(call.Achievement.GooglePlayId,call.Progress);
+		Debug.Log(string.Format("Progress achievement {0}: {1}",call.Achievement.GooglePlayId,call.Progress));
 	}
 
 	private static void _UnlockAch(CallItem call)

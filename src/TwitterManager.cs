@@ -85,9 +85,9 @@ public class TwitterManager : MonoBehaviour
 	//This function loads user information from the save data
 	static void LoadUserInfo ()
 	{
-		// accessToken is only set by a successful PIN exchange, so at startup this is skipped and
-		// saved values are not read into it.
-		if (accessToken != null) {
+		// A saved token means a registered account, which is read back into a new accessToken.
+		if (Saves.GetValue(_instance.USER_TOKEN, string.Empty) != string.Empty) {
+			accessToken = new Twitter.AccessTokenResponse();
 			accessToken.ScreenName = Saves.GetValue(_instance.USER_SCREEN_NAME, string.Empty);
 			accessToken.Token = Saves.GetValue(_instance.USER_TOKEN, string.Empty);
 			accessToken.TokenSecret = Saves.GetValue(_instance.USER_TOKEN_SECRET, string.Empty);
