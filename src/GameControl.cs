@@ -169,7 +169,7 @@ public class GameControl
             {
                 // The clock starts only on the first touch, and it starts from the gauge's current
                 // value, so waiting before that costs no time.
-                debutTime = Time.time - deltaTime;		// demarage du temps au premier toucher
+                debutTime = Time.time - (temps - deltaTime);		// demarage du temps au premier toucher
                 gameInterface.firstTouch = true;
             }
             character.ChangeLocation (locate, true);	//changement de position perso

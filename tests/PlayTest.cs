@@ -1,0 +1,101 @@
+// Each test starts the game as the start program does, in a fresh play with its own save folder,
+// and plays it through the player's actions.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class PlayTest : IDisposable
+{
+	protected readonly string save = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+	protected Player player;
+
+	protected PlayTest()
+	{
+		player = Player.Start(save);
+	}
+
+	/// A new start of the game on the same saves, as after closing the app.
+	protected void Restart()
+	{
+		player = Player.Start(save);
+	}
+
+	public void Dispose()
+	{
+		Directory.Delete(save, true);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	protected void Do(params string[] lines)
+	{
+		foreach (string line in lines)
+			player.Do(line);
+	}
+
+	protected static T Get<T>(string name)
+	{
+		return Host.Find(name).GetComponent<T>();
+	}
+
+	protected static bool Shown(string name)
+	{
+		GameObject go = Host.Find(name);
+		return go != null && go.activeInHierarchy;
+	}
+
+	protected static string Text(string name)
+	{
+		return Get<TextMesh>(name).text;
+	}
+
+	protected static GameControl Game { get { return Get<GameControl>("GameController"); } }
+	protected static CharacterControl Hero { get { return Get<CharacterControl>("CharacterController"); } }
+	protected static InterfaceControl Interface { get { return Get<InterfaceControl>("Interface"); } }
+
+	/// The blocks in play, lowest first.
+	protected static List<BlockState> Stack()
+	{
+		return Host.Objects.Where(go => go.activeInHierarchy).Select(go => go.GetComponent<BlockState>())
+			.Where(b => b != null).OrderBy(b => b.transform.position.y).ToList();
+	}
+
+	/// A side is safe when neither the block struck nor the one that falls in its place faces it.
+	protected static bool Safe(bool right)
+	{
+		return !Stack().Take(2).Any(b => b.isDanger && b.faceRight == right);
+	}
+
+	protected static string Side(bool right)
+	{
+		return right ? "tap right" : "tap left";
+	}
+
+	/// Strikes on safe sides until the condition holds.
+	protected void StrikeUntil(Func<bool> done, int most = 80)
+	{
+		for (int i = 0; i < most && !done(); i++)
+			Do(Side(Safe(true)));
+		Assert.True(done());
+	}
+
+	/// The lowest block holds a bonus of that type on a side that is safe to strike, and the next
+	/// block none on that side.
+	protected static bool BonusReady(Enums.e_type type)
+	{
+		BlockState bottom = Stack()[0], next = Stack()[1];
+		return bottom.inst != null && bottom.inst.GetComponent<BonusAction>().bonusType == type && Safe(bottom.bonusFaceRight)
+			&& !(next.inst != null && next.bonusFaceRight == bottom.bonusFaceRight);
+	}
+
+	/// Strikes until the lowest block faces a side, then strikes there.
+	protected void Die()
+	{
+		StrikeUntil(() => Stack()[0].isDanger);
+		Do(Side(Stack()[0].faceRight));
+	}
+}
