@@ -90,7 +90,10 @@ public static class GameScene
 		Effects(hero.AddComponent<EmitParticles>(), particle, Enums.e_soundCategory.NONE, 3);
 		SoundEffect heroSound = Make("Sound", hero, Vector3.zero).AddComponent<SoundEffect>();
 		heroSound.effects.Add(Sound(Enums.e_soundCategory.TRAIL, "Swish", 0.3f, false, 2));
-		heroSound.effects.Add(Sound(Enums.e_soundCategory.IMPACT, "Hit", 0.2f, false, 3));
+		SoundEffect.s_audio hit = Sound(Enums.e_soundCategory.IMPACT, "Hit", 0.2f, false, 2);
+		hit.randomPitch = true;
+		hit.overrideSounds = true;
+		heroSound.effects.Add(hit);
 		Make("Trail", hero, Vector3.zero).AddComponent<Xft.XWeaponTrail>();
 		Make("Robe", hero, Vector3.zero).AddComponent<ClothRenderer>().material = new Material();
 

@@ -87,14 +87,12 @@ public class JobTests : PlayTest
 		Assert.Equal(crystals + 10, InterfaceControl.score);
 		Assert.Equal("x " + InterfaceControl.score, Text("CrystalText"));
 
-		StrikeUntil(() => BonusReady(Enums.e_type.FURY_MODE));
+		StrikeUntil(() => Hero.furyBonus);
 		Animator hero = Hero.character.GetComponent<Animator>();
 		int strikes = hero.triggers.Count;
-		Do(Side(Stack()[0].bonusFaceRight));
-		Assert.True(Hero.furyBonus);
 		Do("wait 1.5");
 		Assert.False(Hero.furyBonus);
-		Assert.Equal(strikes + 1 + 5, hero.triggers.Count);
+		Assert.Equal(strikes + 5, hero.triggers.Count);
 		Assert.Equal(6, Stack().Count);
 		Assert.DoesNotContain(Stack(), b => b.isDanger);
 		Assert.True(Game.playing);
@@ -103,12 +101,14 @@ public class JobTests : PlayTest
 	[Fact]
 	public void PauseAndResumeKeepTheTimeLeft()
 	{
-		Do("click Play", Side(Safe(true)), "wait 1");
+		Do("click Play");
+		Strike();
+		Do("wait 1");
 		float left = Interface.timePourcent;
 		Do("click PauseButton", "wait 3");
 		float paused = Interface.timePourcent;
 		Assert.InRange(paused, left - 0.3f, left);
-		Do(Side(Safe(true)));
+		Strike();
 		Assert.Equal(paused, Interface.timePourcent);
 		Do("click Resume");
 		Assert.False(Shown("PauseMenu"));

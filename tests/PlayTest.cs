@@ -70,16 +70,32 @@ public abstract class PlayTest : IDisposable
 		return !Stack().Take(2).Any(b => b.isDanger && b.faceRight == right);
 	}
 
+	/// A safe side where no fury bonus waits on the block struck or the next one.
+	protected static bool Plain(bool right)
+	{
+		return Safe(right) && !Stack().Take(2).Any(b => b.inst != null && b.bonusFaceRight == right
+			&& b.inst.GetComponent<BonusAction>().bonusType == Enums.e_type.FURY_MODE);
+	}
+
 	protected static string Side(bool right)
 	{
 		return right ? "tap right" : "tap left";
 	}
 
-	/// Strikes on safe sides until the condition holds.
+	/// Strikes on a plain side if there is one, else on a safe one.
+	protected void Strike()
+	{
+		Do(Side(Plain(true) || !Plain(false) && Safe(true)));
+	}
+
+	/// Strikes until the condition holds, waiting while a fury strikes by itself.
 	protected void StrikeUntil(Func<bool> done, int most = 80)
 	{
 		for (int i = 0; i < most && !done(); i++)
-			Do(Side(Safe(true)));
+			if (Hero.furyBonus)
+				Do("wait 0.5");
+			else
+				Strike();
 		Assert.True(done());
 	}
 
@@ -88,14 +104,14 @@ public abstract class PlayTest : IDisposable
 	protected static bool BonusReady(Enums.e_type type)
 	{
 		BlockState bottom = Stack()[0], next = Stack()[1];
-		return bottom.inst != null && bottom.inst.GetComponent<BonusAction>().bonusType == type && Safe(bottom.bonusFaceRight)
+		return !Hero.furyBonus && bottom.inst != null && bottom.inst.GetComponent<BonusAction>().bonusType == type && Safe(bottom.bonusFaceRight)
 			&& !(next.inst != null && next.bonusFaceRight == bottom.bonusFaceRight);
 	}
 
 	/// Strikes until the lowest block faces a side, then strikes there.
 	protected void Die()
 	{
-		StrikeUntil(() => Stack()[0].isDanger);
+		StrikeUntil(() => Stack()[0].isDanger && !Hero.furyBonus);
 		Do(Side(Stack()[0].faceRight));
 	}
 }

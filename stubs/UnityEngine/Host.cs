@@ -302,39 +302,40 @@ namespace UnityEngine
 			if (go != null)
 			{
 				foreach (Component c in go.components.ToArray())
-					DestroyComponent(c);
+					Unload(c);
+				foreach (Component c in go.components)
+					c.destroyed = true;
 				go.destroyed = true;
 				objects.Remove(go);
 				// Children that the callbacks above took out of the hierarchy live on.
 				foreach (Transform child in go.transform.children.ToArray())
 					DestroyNow(child.gameObject);
-				if (go.transform.parent != null)
+				if ((object)go.transform.parent != null)
 					go.transform.parent.children.Remove(go.transform);
 			}
 			else if (component != null)
 			{
-				DestroyComponent(component);
+				Unload(component);
+				component.destroyed = true;
 				component.gameObject.components.Remove(component);
 			}
 			else
 				o.destroyed = true;
 		}
 
-		static void DestroyComponent(Component c)
+		static void Unload(Component c)
 		{
 			MonoBehaviour b = c as MonoBehaviour;
-			if (b != null)
+			if (b == null)
+				return;
+			if (b.live)
 			{
-				if (b.live)
-				{
-					b.live = false;
-					Send(b, "OnDisable");
-				}
-				if (b.awoken)
-					Send(b, "OnDestroy");
-				behaviours.Remove(b);
+				b.live = false;
+				Send(b, "OnDisable");
 			}
-			c.destroyed = true;
+			if (b.awoken)
+				Send(b, "OnDestroy");
+			behaviours.Remove(b);
 		}
 
 		// ---------- Instantiate, as Unity's serialization copies

@@ -53,7 +53,7 @@ namespace UnityEngine
 		public Transform transform { get { return (Transform)components[0]; } }
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activeField; } }
-		public bool activeInHierarchy { get { return !destroyed && activeField && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+		public bool activeInHierarchy { get { return !destroyed && activeField && ((object)transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
@@ -172,33 +172,33 @@ namespace UnityEngine
 			{
 				Vector3 position = this.position, scale = lossyScale;
 				Quaternion rotation = this.rotation;
-				if (parentField != null)
+				if ((object)parentField != null)
 					parentField.children.Remove(this);
 				parentField = value;
-				if (value != null)
+				if ((object)value != null)
 					value.children.Add(this);
 				this.position = position;
 				this.rotation = rotation;
-				localScale = value == null ? scale : Divide(scale, value.lossyScale);
+				localScale = (object)value == null ? scale : Divide(scale, value.lossyScale);
 				Host.Refresh(gameObject);
 			}
 		}
 
 		public Vector3 position
 		{
-			get { return parentField == null ? localPosition : parentField.TransformPoint(localPosition); }
-			set { localPosition = parentField == null ? value : parentField.InverseTransformPoint(value); }
+			get { return (object)parentField == null ? localPosition : parentField.TransformPoint(localPosition); }
+			set { localPosition = (object)parentField == null ? value : parentField.InverseTransformPoint(value); }
 		}
 
 		public Quaternion rotation
 		{
-			get { return parentField == null ? localRotation : parentField.rotation * localRotation; }
-			set { localRotation = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value; }
+			get { return (object)parentField == null ? localRotation : parentField.rotation * localRotation; }
+			set { localRotation = (object)parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value; }
 		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 lossyScale { get { return parentField == null ? localScale : Vector3.Scale(parentField.lossyScale, localScale); } }
+		public Vector3 lossyScale { get { return (object)parentField == null ? localScale : Vector3.Scale(parentField.lossyScale, localScale); } }
 		public int childCount { get { return children.Count; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
