@@ -137,11 +137,7 @@ public class Player
 		sb.AppendLine(line);
 
 		// The stack from the bottom up: each block, its hits left, the side a danger block faces, its bonus.
-		List<string> stack = Host.Objects
-			.Select(go => go.GetComponent<BlockState>())
-			.Where(bs => bs != null && bs.gameObject.activeInHierarchy)
-			.OrderBy(bs => bs.transform.position.y)
-			.Select(Block).ToList();
+		List<string> stack = Stack().Select(Block).ToList();
 		if (stack.Count > 0)
 			sb.AppendLine("stack: " + string.Join(" | ", stack));
 
@@ -187,7 +183,15 @@ public class Player
 		return text;
 	}
 
-	static bool Active(string name)
+	/// The blocks in play, lowest first.
+	public static List<BlockState> Stack()
+	{
+		return Host.Objects.Select(go => go.GetComponent<BlockState>())
+			.Where(bs => bs != null && bs.gameObject.activeInHierarchy)
+			.OrderBy(bs => bs.transform.position.y).ToList();
+	}
+
+	public static bool Active(string name)
 	{
 		GameObject go = Host.Find(name);
 		return go != null && go.activeInHierarchy;

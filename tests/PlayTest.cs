@@ -44,8 +44,7 @@ public abstract class PlayTest : IDisposable
 
 	protected static bool Shown(string name)
 	{
-		GameObject go = Host.Find(name);
-		return go != null && go.activeInHierarchy;
+		return Player.Active(name);
 	}
 
 	protected static string Text(string name)
@@ -57,11 +56,9 @@ public abstract class PlayTest : IDisposable
 	protected static CharacterControl Hero { get { return Get<CharacterControl>("CharacterController"); } }
 	protected static InterfaceControl Interface { get { return Get<InterfaceControl>("Interface"); } }
 
-	/// The blocks in play, lowest first.
 	protected static List<BlockState> Stack()
 	{
-		return Host.Objects.Where(go => go.activeInHierarchy).Select(go => go.GetComponent<BlockState>())
-			.Where(b => b != null).OrderBy(b => b.transform.position.y).ToList();
+		return Player.Stack();
 	}
 
 	/// A side is safe when neither the block struck nor the one that falls in its place faces it.
