@@ -215,8 +215,8 @@ public static class GameScene
 		// Music
 		GameObject music = Make("Music", null, Vector3.zero);
 		SoundEffect musicSound = music.AddComponent<SoundEffect>();
-		musicSound.effects.Add(Sound(Enums.e_soundCategory.MENU, "MenuTheme", 60, true, 1));
-		musicSound.effects.Add(Sound(Enums.e_soundCategory.AMBIANT, "GameTheme", 90, true, 1));
+		musicSound.effects.Add(Sound(Enums.e_soundCategory.MENU, "MenuTheme", 60, true, 1, 0.6f));
+		musicSound.effects.Add(Sound(Enums.e_soundCategory.AMBIANT, "GameTheme", 90, true, 1, 0.6f));
 
 		// Menus
 		GameObject menuController = Make("MenuController", null, Vector3.zero);
@@ -468,14 +468,14 @@ public static class GameScene
 		target.effects.Add(e);
 	}
 
-	static SoundEffect.s_audio Sound(Enums.e_soundCategory category, string clip, float length, bool loop, int instances)
+	static SoundEffect.s_audio Sound(Enums.e_soundCategory category, string clip, float length, bool loop, int instances, float volume = 1)
 	{
 		SoundEffect.s_audio a = new SoundEffect.s_audio();
 		a.category = category;
 		a.clip = new AudioClip();
 		a.clip.name = clip;
 		a.clip.length = length;
-		a.volume = 1;
+		a.volume = volume;
 		a.loop = loop;
 		a.instances = instances;
 		return a;

@@ -11,10 +11,16 @@ public class Player
 {
 	// Frames run after each action, so its effects land before the screen is described.
 	public const int FramesAfterAction = 10;
+	// The GUI line of the loading texture, before its alpha.
+	const string LoadingAlpha = "texture Loading alpha ";
 
 	int logSeen;
 	int urlSeen;
 	readonly List<string> notes = new List<string>();
+	readonly Dictionary<AudioSource, int> played = new Dictionary<AudioSource, int>();
+
+	/// The loading screen as the player sees it: its first frame, then one frame while it fades.
+	public readonly List<string> Loading = new List<string>();
 
 	public static Player Start(string saveFolder, int seed = 0)
 	{
@@ -22,8 +28,16 @@ public class Player
 		Host.RegisterScene(GameScene.Name, GameScene.BuildGame);
 		GameScene.BuildLoading();
 		Player player = new Player();
+		Host.Frame();
+		player.Loading.Add(player.Describe());
 		for (int i = 0; i < 600 && Host.Find("LevelLoader") != null; i++)
+		{
 			Host.Frame();
+			string fade = Host.Gui.FirstOrDefault(g => g.StartsWith(LoadingAlpha));
+			float alpha = fade == null ? 0 : float.Parse(fade.Substring(LoadingAlpha.Length), CultureInfo.InvariantCulture);
+			if (player.Loading.Count == 1 && alpha > 0 && alpha <= 0.5f)
+				player.Loading.Add(player.Describe());
+		}
 		if (Host.Find("LevelLoader") != null)
 			player.notes.Add("the loading screen is still there");
 		return player;
@@ -50,7 +64,7 @@ public class Player
 			else
 			{
 				GameObject go = Host.Find(rest);
-				if (go == null || !go.activeInHierarchy)
+				if (!OnScreen(go))
 				{
 					notes.Add("nothing to click named " + rest);
 					return;
@@ -134,7 +148,8 @@ public class Player
 				line += " | hero " + skin.spriteSheetName + (cc.faceRight ? " right" : " left") + (cc.furyBonus ? " | fury" : "");
 			}
 		}
-		sb.AppendLine(line);
+		if (Host.Find("BlockText") != null)
+			sb.AppendLine(line);
 
 		// The stack from the bottom up: each block, its hits left, the side a danger block faces, its bonus.
 		List<string> stack = Stack().Select(Block).ToList();
@@ -150,7 +165,20 @@ public class Player
 		List<string> buttons = Host.Objects
 			.Where(go => go.GetComponent<iOnClick>() != null && OnScreen(go))
 			.Select(go => go.name).Distinct().OrderBy(n => n, StringComparer.Ordinal).ToList();
-		sb.AppendLine("buttons: " + string.Join(" ", buttons));
+		sb.AppendLine(("buttons: " + string.Join(" ", buttons)).TrimEnd());
+
+		// The clips playing now or played since the last screen, with their volume where it is not full.
+		List<string> sounds = new List<string>();
+		foreach (AudioSource a in Host.Objects.Where(go => go.transform.parent == null).SelectMany(go => go.GetComponentsInChildren<AudioSource>()))
+		{
+			int count;
+			played.TryGetValue(a, out count);
+			played[a] = a.playCount;
+			string sound = a.clip.name + (a.volume != 1 ? " (volume " + a.volume.ToString("0.##", CultureInfo.InvariantCulture) + ")" : "");
+			if ((a.isPlaying || a.playCount > count) && !sounds.Contains(sound))
+				sounds.Add(sound);
+		}
+		sb.AppendLine(("sounds: " + string.Join(", ", sounds)).TrimEnd());
 
 		if (OnScreen(Host.Find("PanelText")))
 			sb.AppendLine("panel: " + Flat(TextOf("PanelText")));

@@ -13,6 +13,8 @@ if (string.IsNullOrEmpty(saveFolder))
 Directory.CreateDirectory(saveFolder);
 
 Player player = Player.Start(saveFolder);
+foreach (string screen in player.Loading)
+	output.WriteLine(screen);
 output.WriteLine(player.Describe());
 string line;
 while ((line = Console.ReadLine()) != null)

@@ -55,7 +55,7 @@ public class InterfaceControl : MonoBehaviour {
 			timerScale = new Vector3(timer.transform.localScale.x, timer.transform.localScale.y, timer.transform.localScale.z);	// On recupere son echelle
 		} 
 		bestScore = Saves.GetValue("BestScore", 0);															// Recuperation de la sauvegarde du meilleur score
-		score = 7777777;													// Valeur initiale des Coins
+		score = Saves.GetValue("NbCoin", 0);																// Recuperation de la sauvegarde des Coins
 		totalScore = Saves.GetValue("TotalScore", 0);														// Recuperation de la sauvegarde du meilleur score
 	}
 	
@@ -142,13 +142,13 @@ public class InterfaceControl : MonoBehaviour {
 		// totalScore adds up the blocks broken over every game.
 		totalScore += blockScore;
 		GameService.SubmitScore("TotalScore", totalScore);
-		GameService.SubmitScore("Score", bestScore);
 		AchievementUnlocker.AchievementScoreTotal(totalScore);
 		// bestScore only ever rises.
 		if (blockScore > bestScore) {																		// Si le nombre de cases detruite est superieur au nombre de casse max
 			bestScore = blockScore;																			// On recupere celui ci comme sauvegarde
 			AchievementUnlocker.AchievementScore(bestScore);
 		}
+		GameService.SubmitScore("Score", bestScore);
 		// All three values are written before the single Save call that writes the file.
 		Saves.EditValue("BestScore", bestScore);															// On sauvegarde ce nouveau nombre
 		Saves.EditValue("NbCoin", score);																	// On sauvegarde ce nouveau nombre

@@ -148,7 +148,7 @@ public class MainControl : MonoBehaviour {
 			FlurryAnalytics.LogEvent("AvgScore", dataPlay, false);
 			// Cleared so the second event carries only AvgGems.
 			dataPlay.Clear();
-			dataPlay.Add("AvgGems", InterfaceControl.scoreOneGame.ToString());
+			dataPlay.Add("AvgGems", (InterfaceControl.score - InterfaceControl.scoreOneGame).ToString());
 			FlurryAnalytics.LogEvent("AvgGems", dataPlay, false);
 			FlurryAnalytics.EndEvent("numberOfGames");
 		}

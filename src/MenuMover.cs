@@ -12,7 +12,7 @@ public class MenuMover : MonoBehaviour
 	public float speed = 10f;
 
 	private Vector3 shownPos;		// position affichee, relevee au demarrage
-	private bool hiding;			// Disable appele depuis le dernier Update
+	private bool hiding;			// Disable appele depuis le dernier OnEnable
 
 	void Awake ()
 	{
@@ -25,21 +25,23 @@ public class MenuMover : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Called by ChangeControl every physics step while the menu is closed; the item is
-	/// deactivated once it is within 0.01 of its hidden position.
+	/// Called by ChangeControl every physics step while the menu is closed; from then on until it
+	/// is shown again, the item slides toward its hidden position.
 	/// </summary>
 	public void Disable ()
 	{
 		hiding = true;
-		transform.localPosition = Vector3.Lerp(transform.localPosition, shownPos + hideOffset, Time.deltaTime * speed);
-		if (Vector3.Distance(transform.localPosition, shownPos + hideOffset) < 0.01f)
-			gameObject.SetActive(false);
 	}
 
+	/// <summary>
+	/// Slides the item every frame; once hiding and within 0.01 of its hidden position it is
+	/// deactivated.
+	/// </summary>
 	void Update ()
 	{
-		if (!hiding)
-			transform.localPosition = Vector3.Lerp(transform.localPosition, shownPos, Time.deltaTime * speed);
-		hiding = false;
+		Vector3 target = hiding ? shownPos + hideOffset : shownPos;
+		transform.localPosition = Vector3.Lerp(transform.localPosition, target, Time.deltaTime * speed);
+		if (hiding && Vector3.Distance(transform.localPosition, target) < 0.01f)
+			gameObject.SetActive(false);
 	}
 }

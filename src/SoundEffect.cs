@@ -50,6 +50,7 @@ public class SoundEffect : MonoBehaviour
 				Sources[j] = this.gameObject.AddComponent<AudioSource>();
 					
 				Sources[j].clip = effects[i].clip;
+				Sources[j].volume = effects[i].volume;
 				Sources[j].loop = effects[i].loop;
 				Sources[j].playOnAwake = effects[i].playAwake;
 

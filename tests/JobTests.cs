@@ -15,20 +15,14 @@ public class JobTests : PlayTest
 	[Fact]
 	public void TheLoadingScreenLoadsTheGameFadesAndGoes()
 	{
-		Host.Reset(save);
-		Host.RegisterScene(GameScene.Name, GameScene.BuildGame);
-		GameScene.BuildLoading();
-		Host.Frame();
-		Assert.Contains("texture Loading alpha 1.00", Host.Gui);
-		Assert.Null(Host.Find("GameController"));
-		Host.Frames(30);
-		Assert.NotNull(Host.Find("GameController"));
-		Assert.Contains("texture Loading alpha 0.50", Host.Gui);
-		Host.Frames(40);
+		Assert.EndsWith("shown:\nbuttons:\nsounds:\ngui: texture Loading alpha 1.00", player.Loading[0]);
+		Assert.Contains("shown: MainMenu", player.Loading[1]);
+		Assert.Contains("gui: texture Loading alpha 0.50", player.Loading[1]);
 		Assert.Null(Host.Find("LevelLoader"));
 		Assert.True(Shown("MainMenu"));
 		Assert.True(Playing("MenuTheme"));
 		Assert.False(Playing("GameTheme"));
+		Assert.Matches(@"(?m)^sounds: MenuTheme \(volume 0.6\)$", player.Describe());
 	}
 
 	[Fact]
@@ -40,6 +34,7 @@ public class JobTests : PlayTest
 		Assert.True(Playing("GameTheme"));
 		Assert.Equal(50, Interface.timePourcent, 1);
 		StrikeUntil(() => InterfaceControl.blockScore >= 3);
+		Assert.Matches(@"(?m)^sounds: Crack, .*Hit, GameTheme \(volume 0.6\)$", player.Describe());
 		Assert.False(Shown("TouchHint"));
 		Assert.Equal(InterfaceControl.blockScore.ToString(), Text("BlockText"));
 		float gauge = Interface.timePourcent;
@@ -121,8 +116,10 @@ public class JobTests : PlayTest
 		Do("click Play");
 		Die();
 		int best = InterfaceControl.blockScore;
-		Do("click Menu", "click Character", "click RightArrow", "click RightArrow", "click OkButton");
+		Do("click Menu", "key G", "key G", "click Character", "click RightArrow", "click RightArrow", "click OkButton");
+		int crystals = InterfaceControl.score;
 		Restart();
+		Assert.Equal(crystals, InterfaceControl.score);
 		Assert.Equal(best, InterfaceControl.bestScore);
 		Assert.Equal(best, InterfaceControl.totalScore);
 		Assert.Equal(1, Hero.selectedSkin);
@@ -161,6 +158,8 @@ public class JobTests : PlayTest
 		Assert.Equal("King\n9999999 Crystals", Text("PanelText"));
 		Assert.True(Shown("LockButton"));
 		Assert.False(Shown("OkButton"));
+		Do("click OkButton", "click TouchPanel");
+		Assert.EndsWith("! nothing to click named OkButton\n! nothing to click named TouchPanel", player.Describe());
 		Do("click BackButton");
 		Assert.Equal(1, Hero.selectedSkin);
 	}
@@ -172,6 +171,7 @@ public class JobTests : PlayTest
 		StrikeUntil(() => InterfaceControl.blockScore >= 10);
 		Die();
 		Assert.Equal(InterfaceControl.blockScore, PlayGameServices.scores["lb_total_score"]);
+		Assert.Equal(InterfaceControl.blockScore, PlayGameServices.scores["lb_score"]);
 		Assert.Contains("ach_score_10", PlayGameServices.achievements);
 		Assert.DoesNotContain("ach_score_50", PlayGameServices.achievements);
 		Assert.Equal(InterfaceControl.blockScore * 100 / 50, PlayGameServices.progress["ach_score_50"]);
@@ -206,6 +206,7 @@ public class JobTests : PlayTest
 		Do("click TwitterLogin");
 		Assert.StartsWith("https://api.twitter.com/oauth/authorize?oauth_token=", Host.OpenedURLs.Single());
 		Assert.Contains("textfield Enter something", Host.Gui);
+		Assert.Contains("button OK at 175 775", Host.Gui);
 		Do("click 175 775");
 		Assert.Contains("Access failed", Host.Log);
 		Do("type 1234", "click 175 775");
@@ -236,11 +237,13 @@ public class JobTests : PlayTest
 		NerdFlurry flurry = Get<NerdFlurry>("FlurryAnalytics");
 		Assert.Equal("example-android-key", flurry.sessionKey);
 		Assert.Equal(new[] { "numberOfSessions" }, flurry.events);
-		Do("click Play");
+		Do("key G", "click Play");
+		int crystals = InterfaceControl.score;
 		Assert.Contains("numberOfGames", flurry.timedEvents);
 		Die();
 		Assert.Empty(flurry.timedEvents);
 		Assert.Contains("Flurry: event AvgScore AvgScore=" + InterfaceControl.blockScore, Host.Log);
+		Assert.Contains("Flurry: event AvgGems AvgGems=" + (InterfaceControl.score - crystals), Host.Log);
 
 		Do("click Menu", "click MoreApps");
 		Assert.Equal("MoreApps", LeadBolt.displayed);

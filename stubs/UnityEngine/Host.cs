@@ -22,6 +22,8 @@ namespace UnityEngine
 	public static class Host
 	{
 		public static float Step = 1f / 60f;
+		/// Unity's physics step: FixedUpdate runs once for each step of game time, with that step as deltaTime.
+		public static float PhysicsStep = 0.02f;
 		public static readonly List<string> Log = new List<string>();
 		public static readonly List<string> OpenedURLs = new List<string>();
 		public static readonly List<string> Gui = new List<string>();
@@ -172,7 +174,13 @@ namespace UnityEngine
 						Send(b, "Start");
 					}
 			}
-			Pass("FixedUpdate");
+			float frameDelta = Time.deltaTime;
+			for (; Time.fixedTime + PhysicsStep <= Time.time + 1e-5f; Time.fixedTime += PhysicsStep)
+			{
+				Time.deltaTime = PhysicsStep * Time.timeScale;
+				Pass("FixedUpdate");
+			}
+			Time.deltaTime = frameDelta;
 			Pass("Update");
 			foreach (Coroutine c in coroutines.ToArray())
 				if (!c.done && Ready(c))

@@ -11,14 +11,15 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time { get; private set; }
-		public static float deltaTime { get; private set; }
+		public static float deltaTime { get; internal set; }
 		public static float timeScale { get; set; }
 		public static float timeSinceLevelLoad { get; internal set; }
 		public static int frameCount { get; private set; }
+		internal static float fixedTime;
 
 		internal static void Reset()
 		{
-			time = deltaTime = timeSinceLevelLoad = 0;
+			time = deltaTime = timeSinceLevelLoad = fixedTime = 0;
 			timeScale = 1;
 			frameCount = 0;
 		}
@@ -142,7 +143,7 @@ namespace UnityEngine
 		/// True when the mouse is released inside the button; GUI rows count from the top.
 		public static bool Button(Rect position, string text)
 		{
-			Host.Gui.Add("button " + text);
+			Host.Gui.Add(string.Format("button {0} at {1:0} {2:0}", text, position.x + position.width / 2, Screen.height - position.y - position.height / 2));
 			return Input.GetMouseButtonUp(0) && position.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y));
 		}
 	}
