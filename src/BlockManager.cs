@@ -49,8 +49,8 @@ public class BlockManager : MonoBehaviour
 	private SoundEffect se;
 	private void Start()
 	{
-		// Only the first instance ever initialises; a later copy keeps the static _instance
-		// pointing at the first one.
+		// Only one live instance initialises; a later copy keeps the static _instance pointing
+		// at the first one until that one is destroyed.
 		if (BlockManager._initialized)
 		{
 			return;
@@ -84,6 +84,11 @@ public class BlockManager : MonoBehaviour
 	}
 	private void OnDestroy()
 	{
+		if (BlockManager._instance != this)
+		{
+			return;
+		}
+		BlockManager._initialized = false;
 		for (int i = 0; i < this.bonusList.Length; i++)
 		{
 			for (int j = 0; j < this.bonusList[i].Length; j++)

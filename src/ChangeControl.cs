@@ -139,11 +139,15 @@ public class ChangeControl : MonoBehaviour
 			// the gap each frame.
 			newPos = new Vector3(posMiddle.x + (widthOffset * (i - currentSelection)), posMiddle.y, listChar[i].transform.position.z);
 			listChar[i].transform.position = Vector3.Lerp(listChar[i].transform.position, newPos, Time.deltaTime * smoothSpeed);
-			newPos = new Vector3(newPos.x, newPos.y + artHeightOffset, listArt[i].transform.position.z);
-			listArt[i].transform.position = Vector3.Lerp(listArt[i].transform.position, newPos, Time.deltaTime * smoothSpeed);
+			if (i < listArt.Count)
+			{
+				newPos = new Vector3(newPos.x, newPos.y + artHeightOffset, listArt[i].transform.position.z);
+				listArt[i].transform.position = Vector3.Lerp(listArt[i].transform.position, newPos, Time.deltaTime * smoothSpeed);
+			}
 		}
-		// Coming soon takes slot listChar.Count, just after the last character.
-		newPos = new Vector3(posMiddle.x + (widthOffset * (listChar.Count - currentSelection)), posMiddle.y + artHeightOffset, listArt[0].transform.position.z);
+		// Coming soon takes slot listChar.Count, just after the last character, at the depth of the
+		// art while there is art.
+		newPos = new Vector3(posMiddle.x + (widthOffset * (listChar.Count - currentSelection)), posMiddle.y + artHeightOffset, (listArt.Count > 0 ? listArt[0] : comingSoonIcon).transform.position.z);
 
 		comingSoonIcon.transform.position = Vector3.Lerp(comingSoonIcon.transform.position, newPos, Time.deltaTime * smoothSpeed);
 
@@ -234,12 +238,12 @@ public class ChangeControl : MonoBehaviour
 			listChar[i].GetComponent<ReSkinAnimation>().spriteSheetName = character.characterSkins[i].nameSprites;
 			listChar[i].GetComponent<ReSkinAnimation>().robeMaterialName = character.characterSkins[i].nameSprites;
 			// Same rotation CharacterControl uses when facing left.
-			listChar[i].transform.localEulerAngles = Vector3.up;
+			listChar[i].transform.localEulerAngles = Vector3.zero;
 			listChar[i].GetComponentInChildren<ClothRenderer>().gameObject.SetActive(false);
 			if (showArt)
 			{
 				// Art sits one unit further along z than its character. UpdatePos and Unload index
-				// listArt alongside listChar, so they expect one art per character.
+				// listArt alongside listChar while it holds one art per character.
 				offset.z += 1;
 				listArt.Add(Instantiate(character.characterSkins[i].art, offset, character.characterSkins[i].art.transform.rotation) as GameObject);
 			}
@@ -254,8 +258,11 @@ public class ChangeControl : MonoBehaviour
 		{
 			Destroy(listChar[0]);
 			listChar.RemoveAt(0);
-			Destroy(listArt[0]);
-			listArt.RemoveAt(0);
+			if (listArt.Count > 0)
+			{
+				Destroy(listArt[0]);
+				listArt.RemoveAt(0);
+			}
 		}
 		for (int i = 0; i < inAppItem.Count; i++)
 			inAppItem[i].icon.SetActive(false);

@@ -107,7 +107,7 @@ public class CharacterControl : MonoBehaviour
 		}
 		else if (locate.ScreenPos == Enums.e_pos.LEFT && faceRight == true)
 		{
-			character.transform.localEulerAngles = Vector3.up;
+			character.transform.localEulerAngles = Vector3.zero;
 			if (trail == true)
 				ShowTrail(locate.ScreenPos);
 			PlaySoundEffects(Enums.e_soundCategory.TRAIL);

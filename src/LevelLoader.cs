@@ -32,7 +32,7 @@ public class LevelLoader : MonoBehaviour {
 			// Appelle: Application.LoadLevelAdditive()
 		}
 
-		else if(mHideTime <= 0)
+		else if(mHideTime <= 0 || LoadingTexture == null)
 			Destroy(gameObject);
 	}
 	
@@ -47,7 +47,9 @@ public class LevelLoader : MonoBehaviour {
 			{
 				if(mHideTime > 0)
 				{
-					mHideTime -= Time.deltaTime;
+					// OnGUI runs for each GUI event of a frame; the time goes down on the repaint only.
+					if(Event.current.type == EventType.Repaint)
+						mHideTime -= Time.deltaTime;
 					// The alpha is the remaining time, so the texture fades from opaque to clear
 					// over one second. Example: 0.5 seconds left draws it half transparent.
 					GUI.color = new Color (1, 1, 1, mHideTime);

@@ -89,10 +89,9 @@ public class MainControl : MonoBehaviour {
 		FlurryAnalytics.LogEvent("buy_" + name, false);
 	}
 	
-	void OnApplicationPause() {
-		// Each call flips the time scale between 1 and 0, so pause and resume calls must alternate
-		// for the game to run again.
-		if (Time.timeScale != 1) {
+	void OnApplicationPause(bool pauseStatus) {
+		// The time scale follows the notice: 0 while the app is paused, 1 once it is back.
+		if (!pauseStatus) {
 			Time.timeScale = 1f;																		// Reprise du temps au retour de l'application
 		} else {
 			Time.timeScale = 0f;																		// Pause le temps
@@ -101,7 +100,7 @@ public class MainControl : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (Input.GetKey(KeyCode.G))
+		if (Debug.isDebugBuild && Input.GetKey(KeyCode.G))													// Touche de test, hors des builds de production
 		{
 			InterfaceControl.score += 100;
 		}

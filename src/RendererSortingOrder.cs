@@ -12,6 +12,8 @@ public class RendererSortingOrder : MonoBehaviour
 
     [Tooltip("Child add this value to their ;ex : childRenderer = 100, sortingOrder = 1000 --> sorted = 1100")]
 	public bool sortChildren = true;
+	// Order last added to the children, taken back off before the next one is added.
+	private int addedOrder;
 
 	void Awake ()
 	{
@@ -34,10 +36,13 @@ public class RendererSortingOrder : MonoBehaviour
 		{
 			foreach(var childr in GetComponentsInChildren<Renderer>())
 			{
+				if(childr == renderer)
+					continue;
 				// Child renderers keep their own order as an offset, e.g. 100 + 1000 gives 1100.
-				childr.sortingOrder = childr.sortingOrder+sortingOrder;
+				childr.sortingOrder = childr.sortingOrder-addedOrder+sortingOrder;
 				childr.sortingLayerName = sortingLayer;
 			}
+			addedOrder = sortingOrder;
 
 			foreach(var childp in GetComponentsInChildren<ParticleSystem>())
 			{
@@ -56,7 +61,7 @@ public class RendererSortingOrder : MonoBehaviour
 	{
 		this.sortingOrder = order;
 		this.sortingLayer = layer;
-		// Re-running Awake adds the new order onto the children's current orders again.
+		// Re-running Awake puts the new order in place of the one added to the children before.
 		Awake();
 	}
 

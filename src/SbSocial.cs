@@ -87,6 +87,8 @@ public class SbSocial : MonoBehaviour
 		
 		Instance = null;
 		mConnectingIcon = false;
+		GPGManager.authenticationSucceededEvent -= _AuthOkAndroid;
+		GPGManager.authenticationFailedEvent -= _AuthKoAndroid;
 	}
 	
 	/// <summary>

@@ -108,6 +108,18 @@ public class JobTests : PlayTest
 		Do("click Resume");
 		Assert.False(Shown("PauseMenu"));
 		Assert.InRange(Interface.timePourcent, paused - 2, paused);
+
+		// The app in the background stops the time until it comes back, whatever notices came before.
+		Host.ApplicationPause(false);
+		Assert.Equal(1, Time.timeScale);
+		Host.ApplicationPause(true);
+		Host.ApplicationPause(true);
+		float background = Interface.timePourcent;
+		Do("wait 1");
+		Assert.Equal(background, Interface.timePourcent);
+		Host.ApplicationPause(false);
+		Do("wait 1");
+		Assert.True(Interface.timePourcent < background);
 	}
 
 	[Fact]
@@ -269,6 +281,10 @@ public class JobTests : PlayTest
 		Renderer torch = Host.Find("Torch").renderer;
 		Assert.Equal(-10, torch.sortingOrder);
 		Assert.Equal("Background", torch.sortingLayerName);
+		Assert.Equal(-10, Host.Find("Background(Clone)").renderer.sortingOrder);
+		Host.Find("Background(Clone)").GetComponent<RendererSortingOrder>().ReSort(-20, "Background");
+		Host.Find("Background(Clone)").GetComponent<RendererSortingOrder>().ReSort(-20, "Background");
+		Assert.Equal(-20, torch.sortingOrder);
 		Assert.NotEqual(new Vector3(0, 0, -10), Camera.main.transform.position);
 		Do("click Play");
 		Vector3 finger = Host.Find("Finger").transform.position;

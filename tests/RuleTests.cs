@@ -76,6 +76,7 @@ public class RuleTests : PlayTest
 	public void TheCharacterMenuStopsAtItsEndsAndRebuildsItsFlags()
 	{
 		Saves.EditValue("UnlockedCharacter", "0010");
+		Get<ChangeControl>("MenuController").showArt = false;
 		Do("click Character", "click LeftArrow", "click LeftArrow");
 		Assert.False(Shown("PanelText"));
 		Assert.True(Shown("OkButton"));
@@ -179,5 +180,17 @@ public class RuleTests : PlayTest
 		Assert.True(coin != null);
 		Assert.Null(coin.transform.parent);
 		Assert.Equal(1000, coin.transform.position.x);
+	}
+
+	[Fact]
+	public void AReloadedSceneHandsOutItsOwnBonuses()
+	{
+		foreach (GameObject go in Host.Objects)
+			if (go.transform.parent == null && go != Host.PrefabRoot)
+				UnityEngine.Object.Destroy(go);
+		Host.Frame();
+		Application.LoadLevelAdditive(GameScene.Name);
+		Do("click Play");
+		StrikeUntil(() => BonusReady(Enums.e_type.COIN_MODE));
 	}
 }

@@ -144,6 +144,20 @@ namespace UnityEngine
 			return found;
 		}
 
+		/// The app goes to the background (true) or comes back (false): OnApplicationPause to every
+		/// live script, with the flag where its method takes one.
+		public static void ApplicationPause(bool paused)
+		{
+			foreach (MonoBehaviour b in behaviours.ToArray())
+			{
+				MethodInfo m = b.live ? b.GetType().GetMethod("OnApplicationPause", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(bool) }, null) : null;
+				if (m != null)
+					m.Invoke(b, new object[] { paused });
+				else if (b.live)
+					Send(b, "OnApplicationPause");
+			}
+		}
+
 		// ---------- the loop
 
 		public static void Frames(int count)

@@ -121,6 +121,15 @@ namespace UnityEngine
 
 	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 
+	public enum EventType { Layout, Repaint }
+
+	/// The GUI event OnGUI is called for: the stand-in calls it once a frame, as the repaint.
+	public sealed class Event
+	{
+		public static readonly Event current = new Event();
+		public EventType type = EventType.Repaint;
+	}
+
 	public static class GUI
 	{
 		public static Color color { get; set; }
