@@ -281,9 +281,10 @@ public class JobTests : PlayTest
 		Renderer torch = Host.Find("Torch").renderer;
 		Assert.Equal(-10, torch.sortingOrder);
 		Assert.Equal("Background", torch.sortingLayerName);
-		Assert.Equal(-10, Host.Find("Background(Clone)").renderer.sortingOrder);
-		Host.Find("Background(Clone)").GetComponent<RendererSortingOrder>().ReSort(-20, "Background");
-		Host.Find("Background(Clone)").GetComponent<RendererSortingOrder>().ReSort(-20, "Background");
+		GameObject background = Host.Find("Background(Clone)");
+		Assert.Equal(-10, background.renderer.sortingOrder);
+		background.GetComponent<RendererSortingOrder>().ReSort(-20, "Background");
+		background.GetComponent<RendererSortingOrder>().ReSort(-20, "Background");
 		Assert.Equal(-20, torch.sortingOrder);
 		Assert.NotEqual(new Vector3(0, 0, -10), Camera.main.transform.position);
 		Do("click Play");

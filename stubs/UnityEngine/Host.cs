@@ -149,13 +149,10 @@ namespace UnityEngine
 		public static void ApplicationPause(bool paused)
 		{
 			foreach (MonoBehaviour b in behaviours.ToArray())
-			{
-				MethodInfo m = b.live ? b.GetType().GetMethod("OnApplicationPause", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(bool) }, null) : null;
-				if (m != null)
-					m.Invoke(b, new object[] { paused });
+				if (b.live && Message(b.GetType(), "OnApplicationPause", typeof(bool)) != null)
+					Send(b, "OnApplicationPause", paused);
 				else if (b.live)
 					Send(b, "OnApplicationPause");
-			}
 		}
 
 		// ---------- the loop
@@ -218,14 +215,14 @@ namespace UnityEngine
 					Send(b, message);
 		}
 
-		static object Send(MonoBehaviour b, string message)
+		static object Send(MonoBehaviour b, string message, params object[] args)
 		{
-			MethodInfo m = Message(b.GetType(), message);
+			MethodInfo m = Message(b.GetType(), message, args.Length == 0 ? System.Type.EmptyTypes : Array.ConvertAll(args, a => a.GetType()));
 			if (m == null)
 				return null;
 			try
 			{
-				object result = m.Invoke(b, null);
+				object result = m.Invoke(b, args);
 				if (result is IEnumerator)
 					StartCoroutine(b, (IEnumerator)result);
 				return result;
@@ -243,14 +240,15 @@ namespace UnityEngine
 			Debug.Log(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
 		}
 
-		static MethodInfo Message(System.Type type, string name)
+		static MethodInfo Message(System.Type type, string name, params System.Type[] parameters)
 		{
-			string key = type.FullName + "." + name;
+			// Unity's messages of one name differ by their count of parameters.
+			string key = type.FullName + "." + name + parameters.Length;
 			MethodInfo m;
 			if (messages.TryGetValue(key, out m))
 				return m;
 			for (System.Type t = type; m == null && t != typeof(MonoBehaviour); t = t.BaseType)
-				m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
+				m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, parameters, null);
 			return messages[key] = m;
 		}
 
