@@ -61,7 +61,7 @@ public class BlockManager : MonoBehaviour
 		BlockManager.bonusWaitCount = this.startBonusWait;
 		// The float overload is used and then truncated, so furyRange.max itself is almost never
 		// drawn; min 5, max 8 yields 5 to 7.
-		BlockManager.furyWaitCount = (int)UnityEngine.Random.Range((float)this.furyRange.min, (float)this.furyRange.max);
+		BlockManager.furyWaitCount = (int)UnityEngine.Random.Range(this.furyRange.min, this.furyRange.max);
 		this.bonusList = new GameObject[this.Bonus.Count][];
 		this.indexBonus = new int[this.Bonus.Count];
 		for (int i = 0; i < this.Bonus.Count; i++)
@@ -129,7 +129,7 @@ public class BlockManager : MonoBehaviour
 		if (BlockManager._instance.reload)
 		{
 			BlockManager.bonusWaitCount = BlockManager._instance.startBonusWait;
-			BlockManager.furyWaitCount = (int)UnityEngine.Random.Range((float)BlockManager._instance.furyRange.min, (float)BlockManager._instance.furyRange.max);
+			BlockManager.furyWaitCount = (int)UnityEngine.Random.Range(BlockManager._instance.furyRange.min, BlockManager._instance.furyRange.max);
 			BlockManager._instance.reload = false;
 		}
 		gameObject.GetComponent<BlockState>().SetBonus(BlockManager.GenerateBonus());
@@ -140,7 +140,7 @@ public class BlockManager : MonoBehaviour
 		// Fury takes priority: when its counter hits zero no coin is rolled for this block.
 		if (BlockManager.furyWaitCount == 0)
 		{
-			BlockManager.furyWaitCount = (int)UnityEngine.Random.Range((float)BlockManager._instance.furyRange.min, (float)BlockManager._instance.furyRange.max);
+			BlockManager.furyWaitCount = (int)UnityEngine.Random.Range(BlockManager._instance.furyRange.min, BlockManager._instance.furyRange.max);
 			return BlockManager.GetBonusType(Enums.e_type.FURY_MODE);
 		}
 		BlockManager.furyWaitCount--;

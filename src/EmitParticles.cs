@@ -21,7 +21,7 @@ public class EmitParticles : iEffects {
 	}
 
 	public override void EmitEffect(Enums.e_pos direction = Enums.e_pos.NONE
-	                                , Enums.e_soundCategory category = default(Enums.e_soundCategory))
+	                                , Enums.e_soundCategory category = Enums.e_soundCategory.NONE)
 	{
 		for (int max = 0; max < inst.Length; ++max)
 		{

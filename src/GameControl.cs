@@ -101,7 +101,7 @@ public class GameControl
         gameInterface.firstTouch = false;		// reset du premier clic
         InterfaceControl.blockScore = 0;
         // With deltaTime 6 and temps 12, the gauge shows 50.
-        gameInterface.timePourcent = (float)(deltaTime * 100) / (float)temps;	// actualisation de l'interface
+        gameInterface.timePourcent = deltaTime * 100 / temps;	// actualisation de l'interface
     }
 
     // reset apres le bonus fury
@@ -139,7 +139,7 @@ public class GameControl
         if (debutTime > finalTime)
             debutTime = finalTime;
 			
-        gameInterface.timePourcent = (float)(deltaTime * 100) / (float)temps;		// actualisation jauge temps interface
+        gameInterface.timePourcent = deltaTime * 100 / temps;		// actualisation jauge temps interface
     }
 
     // actualisation de position des blocs

@@ -1,5 +1,4 @@
 using static FB;
-using System.Runtime.CompilerServices;
 
 namespace Facebook
 {
