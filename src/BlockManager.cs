@@ -123,7 +123,7 @@ public class BlockManager : MonoBehaviour
 	}
 	public static GameObject getNextBloc(bool simpleOnly = false)
 	{
-		GameObject gameObject = BlockManager.GenerateBlock(simpleOnly);
+		GameObject block = BlockManager.GenerateBlock(simpleOnly);
 		// The block is generated before the reset, so the first block after a reload is never a
 		// danger block.
 		if (BlockManager._instance.reload)
@@ -132,8 +132,8 @@ public class BlockManager : MonoBehaviour
 			BlockManager.furyWaitCount = (int)UnityEngine.Random.Range(BlockManager._instance.furyRange.min, BlockManager._instance.furyRange.max);
 			BlockManager._instance.reload = false;
 		}
-		gameObject.GetComponent<BlockState>().SetBonus(BlockManager.GenerateBonus());
-		return gameObject;
+		block.GetComponent<BlockState>().SetBonus(BlockManager.GenerateBonus());
+		return block;
 	}
 	private static GameObject GenerateBonus()
 	{
@@ -146,9 +146,9 @@ public class BlockManager : MonoBehaviour
 		BlockManager.furyWaitCount--;
 		// With coinRate 1 the roll is 0 to 199, so values above 100 give about a 1 in 2 chance;
 		// coinRate 1.5 gives 0 to 249, about 3 in 5.
-		int num = (int)UnityEngine.Random.Range(0f, BlockManager._instance.coinRate * 100f + 100f);
+		int roll = (int)UnityEngine.Random.Range(0f, BlockManager._instance.coinRate * 100f + 100f);
 		// Coins are held back until startBonusWait blocks have passed since the last reload.
-		if (num > 100 && BlockManager.bonusWaitCount == 0)
+		if (roll > 100 && BlockManager.bonusWaitCount == 0)
 		{
 			return BlockManager.GetBonusType(Enums.e_type.COIN_MODE);
 		}
@@ -166,10 +166,10 @@ public class BlockManager : MonoBehaviour
 			{
 				// Pool objects are reused round-robin; handing one out again while still in flight
 				// pulls it off its previous block.
-				GameObject gameObject = BlockManager._instance.bonusList[i][BlockManager._instance.indexBonus[i]];
+				GameObject bonus = BlockManager._instance.bonusList[i][BlockManager._instance.indexBonus[i]];
 				BlockManager._instance.indexBonus[i] = (BlockManager._instance.indexBonus[i] + 1) % BlockManager._instance.bonusList[i].Length;
-				gameObject.GetComponent<BonusAction>().Reattrib();
-				return gameObject;
+				bonus.GetComponent<BonusAction>().Reattrib();
+				return bonus;
 			}
 		}
 		return null;
@@ -177,9 +177,9 @@ public class BlockManager : MonoBehaviour
 	private static GameObject GenerateBlock(bool simpleOnly)
 	{
 		GameObject result_block = null;
-		int num = (int)UnityEngine.Random.Range(0f, BlockManager._instance.normalRate * 100f + 100f);
+		int roll = (int)UnityEngine.Random.Range(0f, BlockManager._instance.normalRate * 100f + 100f);
 		// Same roll as for coins but with normalRate; reload and simpleOnly force a normal block.
-		if (num > 100 && !BlockManager._instance.reload && !simpleOnly)
+		if (roll > 100 && !BlockManager._instance.reload && !simpleOnly)
 		{
 			result_block = BlockManager.getDangerBlock();
 		}
@@ -212,21 +212,21 @@ public class BlockManager : MonoBehaviour
 	}
 	private static GameObject getNormalBlock()
 	{
-		GameObject gameObject = null;
+		GameObject block = null;
 		// Rerolls until getMultiBlock accepts a prefab; requires at least one entry in blocks.
-		while (!gameObject)
+		while (!block)
 		{
 			int index = UnityEngine.Random.Range(0, BlockManager._instance.blocks.Count);
-			gameObject = BlockManager.getMultiBlock(BlockManager._instance.blocks[index]);
+			block = BlockManager.getMultiBlock(BlockManager._instance.blocks[index]);
 		}
-		return gameObject;
+		return block;
 	}
 	private static GameObject getDangerBlock()
 	{
 		int index = 0;
-		GameObject gameObject = null;
-		BlockManager.e_state e_state = BlockManager.e_state.NULL;
-		while (!gameObject)
+		GameObject block = null;
+		BlockManager.e_state facing = BlockManager.e_state.NULL;
+		while (!block)
 		{
 			// Consecutive danger blocks must face the same way as the previous one; if no prefab
 			// matches that side this loop never ends.
@@ -235,18 +235,18 @@ public class BlockManager : MonoBehaviour
 				index = UnityEngine.Random.Range(0, BlockManager._instance.dangerBlocks.Count);
 				if (BlockManager._instance.dangerBlocks[index].GetComponent<BlockState>().faceRight)
 				{
-					e_state = BlockManager.e_state.RIGHT;
+					facing = BlockManager.e_state.RIGHT;
 				}
 				else
 				{
-					e_state = BlockManager.e_state.LEFT;
+					facing = BlockManager.e_state.LEFT;
 				}
 			}
-			while (e_state != BlockManager.latence && BlockManager.latence != BlockManager.e_state.NONE);
-			gameObject = BlockManager.getMultiBlock(BlockManager._instance.dangerBlocks[index]);
+			while (facing != BlockManager.latence && BlockManager.latence != BlockManager.e_state.NONE);
+			block = BlockManager.getMultiBlock(BlockManager._instance.dangerBlocks[index]);
 		}
 		// Remember this block's facing so the next danger block matches it.
-		BlockManager.latence = e_state;
-		return gameObject;
+		BlockManager.latence = facing;
+		return block;
 	}
 }

@@ -22,8 +22,7 @@ public class BlockState : MonoBehaviour
 		}
 		else
 		{
-			int num = UnityEngine.Random.Range(0, 2);
-			if (num == 1)
+			if (UnityEngine.Random.Range(0, 2) == 1)
 			{
 				this.bonusFaceRight = true;
 			}
@@ -48,8 +47,7 @@ public class BlockState : MonoBehaviour
 		{
 			// HotSpot index 0 is the left spot and 1 the right one, so HotSpot needs at least two
 			// entries.
-			Vector3 position = new Vector3(this.HotSpot[(!this.bonusFaceRight) ? 0 : 1].x + base.gameObject.transform.position.x, this.HotSpot[(!this.bonusFaceRight) ? 0 : 1].y + base.gameObject.transform.position.y, base.gameObject.transform.position.z);
-			this.inst.transform.position = position;
+			this.inst.transform.position = new Vector3(this.HotSpot[(!this.bonusFaceRight) ? 0 : 1].x + base.gameObject.transform.position.x, this.HotSpot[(!this.bonusFaceRight) ? 0 : 1].y + base.gameObject.transform.position.y, base.gameObject.transform.position.z);
 		}
 	}
 	public void SetBonus(GameObject obj)

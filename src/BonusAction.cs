@@ -16,10 +16,10 @@ public class BonusAction : MonoBehaviour
 	private bool theEnd;
 	private void Start()
 	{
-		GameObject gameObject = GameObject.FindGameObjectWithTag(this.transformEndBonusTag);
-		if (gameObject != null)
+		GameObject end = GameObject.FindGameObjectWithTag(this.transformEndBonusTag);
+		if (end != null)
 		{
-			this.posEnd = gameObject.transform;
+			this.posEnd = end.transform;
 		}
 		// Parks the pooled bonus far off screen until it is used.
 		base.transform.position = new Vector3(1000f, 1000f, 0f);
@@ -40,7 +40,6 @@ public class BonusAction : MonoBehaviour
 		}
 		base.transform.position = new Vector3(1000f, 1000f, 0f);
 		this.theEnd = false;
-		yield break;
 	}
 	public void Reattrib()
 	{

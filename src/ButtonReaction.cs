@@ -46,22 +46,22 @@ public class ButtonReaction : MonoBehaviour
 	{
 		// The world-space offset is scaled by lossyScale, but the local collider center is shifted
 		// by the raw value.
-		float num = (!this.useGlobalOffset) ? this.offset : ButtonReaction.globalOffset;
+		float shift = (!this.useGlobalOffset) ? this.offset : ButtonReaction.globalOffset;
 		if (this.coll == null)
 		{
 			this.coll = base.GetComponent<BoxCollider2D>();
 		}
 		if (this.down)
 		{
-			base.gameObject.transform.position = new Vector3(base.gameObject.transform.position.x, base.gameObject.transform.position.y - num * base.gameObject.transform.lossyScale.y, base.gameObject.transform.position.z);
+			base.gameObject.transform.position = new Vector3(base.gameObject.transform.position.x, base.gameObject.transform.position.y - shift * base.gameObject.transform.lossyScale.y, base.gameObject.transform.position.z);
 			// Moving the collider up by the same amount keeps the hit area in place while the
 			// graphic sinks, so the press does not flicker.
-			this.coll.center = new Vector2(this.coll.center.x, this.coll.center.y + num);
+			this.coll.center = new Vector2(this.coll.center.x, this.coll.center.y + shift);
 		}
 		else
 		{
-			base.gameObject.transform.position = new Vector3(base.gameObject.transform.position.x, base.gameObject.transform.position.y + num * base.gameObject.transform.lossyScale.y, base.gameObject.transform.position.z);
-			this.coll.center = new Vector2(this.coll.center.x, this.coll.center.y - num);
+			base.gameObject.transform.position = new Vector3(base.gameObject.transform.position.x, base.gameObject.transform.position.y + shift * base.gameObject.transform.lossyScale.y, base.gameObject.transform.position.z);
+			this.coll.center = new Vector2(this.coll.center.x, this.coll.center.y - shift);
 		}
 	}
 }

@@ -25,9 +25,9 @@ public class FontManager : MonoBehaviour {
 	
 	public static s_font	GetFontType(Enums.e_fontType type)
 	{
-		for (int max = 0; max < _instance.fonts.Count; ++max)
-			if (_instance.fonts [max].type == type)
-				return (_instance.fonts[max]);
+		for (int i = 0; i < _instance.fonts.Count; ++i)
+			if (_instance.fonts [i].type == type)
+				return (_instance.fonts[i]);
 		// Falls back to the first entry when no type matches, so fonts must not be empty.
 		return (_instance.fonts[0]);
 	}

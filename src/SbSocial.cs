@@ -114,15 +114,15 @@ public class SbSocial : MonoBehaviour
 	
 	public static void ShowLeaderboards()
 	{
-		CallItem X = new CallItem(_ShowLb);
-		Instance._AuthAndDoSomething(X);
+		CallItem call = new CallItem(_ShowLb);
+		Instance._AuthAndDoSomething(call);
 	}
 	
 	public static void ShowAchievements()
 	{
-		CallItem X = new CallItem(_ShowAch);
+		CallItem call = new CallItem(_ShowAch);
 	
-		Instance._AuthAndDoSomething(X);
+		Instance._AuthAndDoSomething(call);
 	}
 	
 	/// <summary>
@@ -134,27 +134,27 @@ public class SbSocial : MonoBehaviour
 	}
 	public static void ProgressAchievement(CrossId achievement, int percent)
 	{
-		CallItem X = new CallItem(_ProgressAch);
-		X.Achievement = achievement;
-		X.Progress = percent;
+		CallItem call = new CallItem(_ProgressAch);
+		call.Achievement = achievement;
+		call.Progress = percent;
 	
-		Instance._AuthAndDoSomething(X);
+		Instance._AuthAndDoSomething(call);
 	}
 	
 	public static void UnlockAchievement(CrossId achievement, bool showNotification)
 	{
-		CallItem X = new CallItem(_UnlockAch);
-		X.Achievement = achievement;
+		CallItem call = new CallItem(_UnlockAch);
+		call.Achievement = achievement;
 		Instance.notification = showNotification;
-		Instance._AuthAndDoSomething(X);
+		Instance._AuthAndDoSomething(call);
 	}
 	
 	public static void SubmitScore(CrossId leaderBoard, int score)
 	{
-		CallItem X = new CallItem(_SubScore);
-		X.Score = score;
-		X.Leaderboard = leaderBoard;
-		Instance._AuthAndDoSomething(X);
+		CallItem call = new CallItem(_SubScore);
+		call.Score = score;
+		call.Leaderboard = leaderBoard;
+		Instance._AuthAndDoSomething(call);
 	}
 	
 	private void _IconConnecting(bool on)
